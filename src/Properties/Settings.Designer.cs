@@ -12,5 +12,14 @@ namespace BKSTNewServiceDemoApp.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://bkst.tarbil.gov.tr/Service/")]
+        public string URL {
+            get {
+                return ((string)(this["URL"]));
+            }
+        }
     }
 }
