@@ -121,7 +121,7 @@ namespace BKSTNewServiceDemoApp
 
                 // A single-element list wrapping the one karekod passed in.
                 List<documentDetail> documentDetailList = new List<documentDetail> { new documentDetail { qrCode = karekod } };
-                jsonStr = client.DownloadString(URL + "api/main/getKarekodListStockStatus?Key=" + Key + "&Gln=" + Gln + "&KarekodList=" + documentDetailList?.ToString());
+                jsonStr = client.DownloadString(URL + "api/main/getKarekodListStockStatus?Key=" + Key + "&Gln=" + Gln + "&KarekodList=" + Operations.GetJson(documentDetailList));
 
                 return JsonConvert.DeserializeObject<JsonTypeResult>(jsonStr);
             }
@@ -176,7 +176,7 @@ namespace BKSTNewServiceDemoApp
                 using (var clienttoken = new HttpClient())
                 {
                     // .Result blocks until the token response arrives.
-                    var response = clienttoken.PostAsync("https://bkst.tarbil.gov.tr/Service//Token", tokenContent).Result;
+                    var response = clienttoken.PostAsync(URL + "/Token", tokenContent).Result;
                     var jsonStringToken = response.Content.ReadAsStringAsync().Result;
                     // Only access_token is used. token_type and expires_in are parsed but ignored
                     // here.

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 namespace BKSTNewServiceDemoApp.Models
 {
     /// <summary>
-    /// Envelope for the country list. Result is read as a string and Message as a bool, so the JSON
-    /// values must match these types.
+    /// Envelope for the country list.
     /// </summary>
     public class CountyResult
     {
-        public string Result { get; set; }
-        public bool Message { get; set; }
+        public bool Result { get; set; }
+        public string Message { get; set; }
         public List<CountryData> Data { get; set; }
     }
 }
