@@ -28,7 +28,7 @@ namespace BKSTNewServiceDemoApp
             using (var client = new HttpClient())
             {
                 var response = client.PostAsync(URL + "/Token", tokenContent).Result;
-                return JsonConvert.DeserializeObject<Services.Roott>(response.Content.ReadAsStringAsync().Result).access_token;
+                return JsonConvert.DeserializeObject<Services.TokenResponse>(response.Content.ReadAsStringAsync().Result).access_token;
             }
         }
     }

@@ -180,10 +180,10 @@ namespace BKSTNewServiceDemoApp
                     var jsonStringToken = response.Content.ReadAsStringAsync().Result;
                     // Only access_token is used. token_type and expires_in are parsed but ignored
                     // here.
-                    Roott paramm = JsonConvert.DeserializeObject<Roott>(jsonStringToken);
+                    TokenResponse tokenResponse = JsonConvert.DeserializeObject<TokenResponse>(jsonStringToken);
                     // Reassigning the parameter only changes the local copy. The form field set
                     // below is what carries the new token to later calls.
-                    token = paramm.access_token;
+                    token = tokenResponse.access_token;
                     // Precondition: a form named "karekodstok" must be open. OpenForms returns
                     // null otherwise, and the next line throws.
                     var activFrm = (karekodstok)Application.OpenForms["karekodstok"];
@@ -329,7 +329,7 @@ namespace BKSTNewServiceDemoApp
         /// <summary>
         /// Token endpoint reply. Under OAuth 2.0, expires_in is a lifetime in seconds.
         /// </summary>
-        public class Roott
+        public class TokenResponse
         {
             public string access_token { get; set; }
             public string token_type { get; set; }
