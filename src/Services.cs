@@ -318,7 +318,7 @@ namespace BKSTNewServiceDemoApp
                 var data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(requestParameters, Formatting.Indented));
 
                 // PUT with the raw body. The reply bytes are decoded as UTF-8 on the next line.
-                response = (client.UploadData(URL + "api/main/setTransactionAndDetail", "PUT", data));
+                response = client.UploadData(URL + "api/main/setTransactionAndDetail", "PUT", data);
 
                 jsonStr = Encoding.UTF8.GetString(response);
             }
