@@ -14,9 +14,9 @@ namespace BKSTNewServiceDemoApp
     /// </summary>
     public static class Operations
     {
-        public static string GetJson(object type)
+        public static string GetJson(object value)
         {
-            return JsonConvert.SerializeObject(type);
+            return JsonConvert.SerializeObject(value);
         }
 
         /// <summary>
@@ -26,8 +26,8 @@ namespace BKSTNewServiceDemoApp
         /// </summary>
         public static string GetUserInfo()
         {
-            JObject Message = JObject.Parse(Services.GetUserInfo().Data.ToString());
-            return Message["UserName"].ToString() + " // " + Message["Comment"].ToString();
+            JObject userInfo = JObject.Parse(Services.GetUserInfo().Data.ToString());
+            return userInfo["UserName"].ToString() + " // " + userInfo["Comment"].ToString();
         }
 
         /// <summary>
