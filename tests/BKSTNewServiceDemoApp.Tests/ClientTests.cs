@@ -9,7 +9,7 @@ namespace BKSTNewServiceDemoApp.Tests
     using System.Windows.Forms;
     using Xunit;
 
-    public class JobTests : IClassFixture<StandIn>
+    public class ClientTests : IClassFixture<StandIn>
     {
         const string Gln = "8680000000017", Key = "KEY-CAG-2026", Gtin = "08680000000101";
 
