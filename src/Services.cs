@@ -286,7 +286,7 @@ namespace BKSTNewServiceDemoApp
                     jsonStr = client.DownloadString(URL + "api/main/getTransactionDetailList?Key=" + Key + "&Gln=" + Gln + "&HeaderId=" + HeaderId);
                 }
             }
-            catch (Exception hata)
+            catch (Exception)
             {
             }
 
